@@ -16,11 +16,11 @@ using mainlib;
 public partial class STK_factory : System.Web.UI.Page
 {
     protected DefaultProfile Profile { get { return (DefaultProfile)this.Context.Profile; } }
-    protected new ASP.global_asax ApplicationInstance
+    protected new HttpApplication ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax)this.Context.ApplicationInstance;
+            return (HttpApplication)this.Context.ApplicationInstance;
         }
     }
 
