@@ -4,7 +4,7 @@ RUN = /tmp/stk-run
 PSQL = psql -h 127.0.0.1 -p 5433 -U postgres -q -v ON_ERROR_STOP=1
 
 build:
-	command -v fastcgi-mono-server4 mcs nginx >/dev/null || (apt-get update && \
+	dpkg -s mono-fastcgi-server4 mono-devel nginx-light >/dev/null || (apt-get update && \
 	    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-fastcgi-server4 mono-devel nginx-light)
 	dotnet build src/Web -o src/Web/bin
 
@@ -18,9 +18,8 @@ start: build stop
 	for i in $$(seq 60); do curl -sf -o /dev/null 127.0.0.1:8080/MainPage.aspx && exit; sleep 1; done; exit 1
 
 stop:
-	[ ! -f $(RUN)/nginx.pid ] || (kill $$(cat $(RUN)/nginx.pid) && sleep 1)
-	[ ! -f $(RUN)/fcgi.pid ] || (kill $$(cat $(RUN)/fcgi.pid); rm $(RUN)/fcgi.pid)
-	[ ! -f $(PGDATA)/postmaster.pid ] || $(PG)pg_ctl -D $(PGDATA) -m fast stop
+	-kill $$(cat $(RUN)/*.pid) && rm $(RUN)/fcgi.pid && sleep 2
+	-$(PG)pg_ctl -D $(PGDATA) -m fast stop
 
 test: start
 	python3 -m pytest -q tests; status=$$?; $(MAKE) stop; exit $$status
