@@ -101,10 +101,11 @@ public class ASPxGridView : DataBoundControl, INamingContainer, IPostBackEventHa
 
     private ASPxTextBox Editor(int column) => Controls[column] as ASPxTextBox;
 
-    protected override void OnPreRender(EventArgs e)
+    // Bound once a request: in PreRender, unless the page binds it first.
+    protected override void OnLoad(EventArgs e)
     {
         RequiresDataBinding = true;
-        base.OnPreRender(e);
+        base.OnLoad(e);
     }
 
     // In a form, only the edited row, once, when its Edit was clicked.
