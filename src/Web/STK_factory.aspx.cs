@@ -77,8 +77,7 @@ public partial class STK_factory : System.Web.UI.Page
                 return;
             }
 
-            dblib.cSYS_PROCDAT pd = new dblib.cSYS_PROCDAT();
-            pd = MSGFunc.GetProcText(MSGFunc.ISDBNULLT(Request.QueryString["Sel"]));
+            dblib.cSYS_PROCDAT pd = MSGFunc.GetProcText(MSGFunc.ISDBNULLT(Request.QueryString["Sel"]));
 
             if (pd.PROC_TEXT.Length > 0)
                 ASPxRoundPanel1.HeaderText = string.Format("【{0}】", pd.PROC_TEXT);
@@ -192,17 +191,14 @@ public partial class STK_factory : System.Web.UI.Page
             cbAREA.Items.Clear();
             cbAREA.Items.Add("請選擇...");
 
-            DataView dataView1 = new DataView();
-
             sdsZIP32.SelectCommand = @"select Area from dbo.SYS_ZIP32 where City=@City group by Area";
             sdsZIP32.SelectParameters.Clear();
             sdsZIP32.SelectParameters.Add("City", cbCITY.Text);
-            dataView1 = (DataView)sdsZIP32.Select(DataSourceSelectArguments.Empty);
+            DataView dataView1 = (DataView)sdsZIP32.Select(DataSourceSelectArguments.Empty);
 
             if (dataView1.Count > 0)
             {
-                DataTable dataTable;
-                dataTable = dataView1.ToTable();
+                DataTable dataTable = dataView1.ToTable();
                 foreach (DataRow dr in dataTable.Rows)
                 {
                     foreach (DataColumn column in dataTable.Columns)
