@@ -100,12 +100,12 @@ public partial class STK_factory : System.Web.UI.Page
 
         e.NewValues["MsgId"] = MSGFunc.GetNewID();
 
-        ASPxGridView gvMATERIAL = this.FindControl<ASPxGridView>("ASPxGridView1");
-        if (gvMATERIAL != null)
+        ASPxGridView gvFACTORY = this.FindControl<ASPxGridView>("ASPxGridView1");
+        if (gvFACTORY != null)
         {
-            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS1");
+            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS1");
 
-            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS2");
+            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS2");
 
             if (tbADDRESS1 != null && tbADDRESS2 != null)
             {
@@ -136,11 +136,11 @@ public partial class STK_factory : System.Web.UI.Page
             invalid = true;
         }
 
-        ASPxGridView gvMATERIAL = this.FindControl<ASPxGridView>("ASPxGridView1");
-        if (gvMATERIAL != null)
+        ASPxGridView gvFACTORY = this.FindControl<ASPxGridView>("ASPxGridView1");
+        if (gvFACTORY != null)
         {
-            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS1");
-            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS2");
+            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS1");
+            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS2");
             if (tbADDRESS1 != null && tbADDRESS2 != null)
             {
                 if (tbADDRESS2.Text.Length > 0 && tbADDRESS1.Text.Length == 0)
@@ -283,13 +283,13 @@ public partial class STK_factory : System.Web.UI.Page
 
     protected void ASPxGridView1_RowUpdating(object sender, DevExpress.Web.Data.ASPxDataUpdatingEventArgs e)
     {
-        ASPxGridView gvMATERIAL = this.FindControl<ASPxGridView>("ASPxGridView1");
-        if (gvMATERIAL != null)
+        ASPxGridView gvFACTORY = this.FindControl<ASPxGridView>("ASPxGridView1");
+        if (gvFACTORY != null)
         {
 
-            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS1");
+            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS1");
 
-            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS2");
+            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS2");
 
             if (tbADDRESS1 != null && tbADDRESS2 != null)
             {
@@ -307,13 +307,13 @@ public partial class STK_factory : System.Web.UI.Page
     {
         mainfunc MSGFunc = new mainfunc();
 
-        ASPxGridView gvMATERIAL = this.FindControl<ASPxGridView>("ASPxGridView1");
+        ASPxGridView gvFACTORY = this.FindControl<ASPxGridView>("ASPxGridView1");
 
-        if (gvMATERIAL != null && e.DataColumn.FieldName == "ADDR")
+        if (gvFACTORY != null && e.DataColumn.FieldName == "ADDR")
         {
-            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS1");
+            ASPxTextBox tbADDRESS1 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS1");
 
-            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvMATERIAL, "tbADDRESS2");
+            ASPxTextBox tbADDRESS2 = FindControl<ASPxTextBox>(gvFACTORY, "tbADDRESS2");
 
             if (tbADDRESS1 != null)
             {
